@@ -635,6 +635,8 @@ public class GameController : MonoBehaviour, LevelInfo
 				if ( a.m_bPressed && rcastinfo.transform.name == "PauseButton" )
 				{
 					m_bPause = true;
+					m_bottomTrackPlayer.pause();
+					m_topTrackPlayer.pause();
 					Instantiate( m_pauseScreenPrefab, m_pauseScreenPrefab.transform.position, m_pauseScreenPrefab.transform.rotation );
 				}
 			}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PatternScript : MonoBehaviour
+{
+	public float m_width;
+}

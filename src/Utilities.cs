@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Utilities
+{
+	public static void EndSessionLog()
+	{
+		Debug.Log( "Session ended after " + Time.time + " s" );
+	}
+}
