@@ -17,6 +17,8 @@ public class GameTests
 		Application.platform = RuntimePlatform.LinuxPlayer;
 		Engine.Reset();
 		PreviewLabs.PlayerPrefs.SetInt( "HighScore", highScore );
+		PreviewLabs.PlayerPrefs.SetInt( "ShowReplay", 0 );
+		PreviewLabs.PlayerPrefs.SetInt( "CurrentScore", 0 );
 		PreviewLabs.PlayerPrefs.SetBool( "Sound", true );
 		PreviewLabs.PlayerPrefs.SetBool( "ShowHighCelebration", false );
 		GameController game = Program.BuildScene();
@@ -211,11 +213,12 @@ public class GameTests
 		Assert.Contains( "instantiate GameOverScreen", said );
 		Assert.False( game.audio.isPlaying );
 		Assert.Equal( "GameOver", State( game.m_topTrackPlayer ) );
-		int score = PreviewLabs.PlayerPrefs.GetInt( "CurrentScore", -1 );
+		int score = PreviewLabs.PlayerPrefs.GetInt( "CurrentScore", 0 );
 		Assert.True( score > 0 );
 		Assert.Equal( score, PreviewLabs.PlayerPrefs.GetInt( "HighScore", 0 ) );
 		Assert.Equal( 1, PreviewLabs.PlayerPrefs.GetInt( "ShowReplay", 0 ) );
 		Assert.True( PreviewLabs.PlayerPrefs.GetBool( "ShowHighCelebration", false ) );
+		Assert.Contains( "HighScore=" + score, File.ReadAllText( Path.Combine( Application.persistentDataPath, "PlayerPrefs.txt" ) ) );
 		game.CollidedWithHurdle( game.m_topTrackPlayer.gameObject );
 		Assert.Equal( "", Say( game, "wait 2" ) );
 	}
