@@ -77,9 +77,10 @@ namespace UnityEngine
 		{
 			List<BoxCollider> colliders = Active<BoxCollider>();
 			HashSet<( Collider, Collider )> touching = new HashSet<( Collider, Collider )>();
-			foreach ( BoxCollider a in colliders )
-				foreach ( BoxCollider b in colliders.Skip( colliders.IndexOf( a ) + 1 ) )
+			for ( int i = 0; i < colliders.Count; i++ )
+				for ( int j = i + 1; j < colliders.Count; j++ )
 				{
+					BoxCollider a = colliders[i], b = colliders[j];
 					Vector3 at = a.transform.position - b.transform.position;
 					if ( Overlap( at.x, 0f, a.size.x + b.size.x ) && Overlap( at.y, 0f, a.size.y + b.size.y ) && touching.Add( ( a, b ) ) && !s_touching.Contains( ( a, b ) ) )
 					{
