@@ -179,9 +179,11 @@ public class GameTests
 		GameController game = Begin();
 		Assert.Contains( "instantiate RatingScreen", Say( game, "key Escape" ) );
 		float x = game.m_bottomTrackPlayer.transform.position.x;
+		float score = Field<float>( game, "m_score" );
 		Say( game, "wait 1" );
 		Assert.True( game.m_bPause );
 		Assert.Equal( x, game.m_bottomTrackPlayer.transform.position.x );
+		Assert.Equal( score, Field<float>( game, "m_score" ) );
 		Say( game, "continue", "wait 1" );
 		Assert.False( game.m_bPause );
 		Assert.True( game.m_bottomTrackPlayer.transform.position.x > x + 3f );
@@ -199,6 +201,8 @@ public class GameTests
 		Assert.False( game.m_bone.activeSelf );
 		Assert.True( game.m_topTrackPlayer.getProtected() && game.m_bottomTrackPlayer.getProtected() );
 		Assert.True( Field<GameObject>( game, "m_protective2" ).activeSelf );
+		Say( game, "wait 9.5" );
+		Assert.False( game.m_bone.activeSelf );
 		game.removeProtected();
 		Assert.False( game.m_topTrackPlayer.getProtected() || game.m_bottomTrackPlayer.getProtected() || Field<GameObject>( game, "m_protective1" ).activeSelf );
 	}
@@ -238,7 +242,7 @@ public class GameTests
 		Say( game, "wait 1" );
 		game.CollidedWithBone( game.m_bottomTrackPlayer.gameObject );
 		Assert.Contains( "sound LoseShield", Say( game, "wait 4.5" ) );
-		Assert.False( game.m_bottomTrackPlayer.getProtected() );
+		Assert.False( game.m_bottomTrackPlayer.getProtected() || Field<GameObject>( game, "m_protective2" ).activeSelf );
 		Assert.Equal( "Run", State( game.m_bottomTrackPlayer ) );
 		Assert.Contains( "sound Scream", Say( game, "wait 3.5" ) );
 	}
