@@ -79,9 +79,6 @@ public class GameController : MonoBehaviour, LevelInfo
 	
 	void Start () 
 	{
-		Vector3 rightTop = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight, 0));
-		Vector3 leftTop  = Camera.main.ScreenToWorldPoint(new Vector3(0,                      Camera.main.pixelHeight, 0));
-
 		m_timeOutToCheckForTrackReallignment = m_durationToCheckForTrackReallignment;
 		m_cameraTransform = Camera.main.transform;
 		m_scoreLabel.SetNumber( (int)m_score );
@@ -125,7 +122,6 @@ public class GameController : MonoBehaviour, LevelInfo
 			GameObject temp = (GameObject)Instantiate( m_patternsPrefabsLoaded[iCount], m_patternsPrefabsLoaded[iCount].transform.position, m_patternsPrefabsLoaded[iCount].transform.rotation );
 			if ( iCount > 0 )
 			{
-				GameObject prev = m_patternsLoaded[iCount-1];
 				float newXPos = xpos + temp.GetComponent<PatternScript>().m_width/2f;
 				temp.transform.position = new Vector3( newXPos, temp.transform.position.y, temp.transform.position.z );
 			}
@@ -161,7 +157,7 @@ public class GameController : MonoBehaviour, LevelInfo
 			m_bottomTrackPlayer.pause();
 			m_topTrackPlayer.pause();
 			Vector3 temppos = new Vector3( m_bottomTrackPlayer.transform.position.x + 1.8f, m_ratingScreenPrefab.transform.position.y, -4f ) ;
-			GameObject temp = (GameObject)Instantiate( m_ratingScreenPrefab, temppos, m_ratingScreenPrefab.transform.rotation );
+			Instantiate( m_ratingScreenPrefab, temppos, m_ratingScreenPrefab.transform.rotation );
 			return ;
 		}
 		#endif
