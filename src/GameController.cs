@@ -562,15 +562,15 @@ public class GameController : MonoBehaviour, LevelInfo
 			{
 				if ( Input.GetTouch ( iCount ).phase == TouchPhase.Began  )
 				{
-					TouchDownAt( (Vector3)Input.GetTouch( iCount ).position );
+					TouchDownAt( Input.GetTouch( iCount ).position );
 				}
 				if ( Input.GetTouch ( iCount ).phase == TouchPhase.Ended  )
 				{
-					TouchUpAt( (Vector3)Input.GetTouch( iCount ).position );
+					TouchUpAt( Input.GetTouch( iCount ).position );
 				}
 				if ( Input.GetTouch ( iCount ).phase == TouchPhase.Canceled  )
 				{
-					TouchCanceled( (Vector3)Input.GetTouch( iCount ).position );
+					TouchCanceled( Input.GetTouch( iCount ).position );
 				}
 			}
 		}
